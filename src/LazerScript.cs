@@ -63,4 +63,49 @@ public class LazerScript : MonoBehaviour {
 		renderer.material.SetColor("_Emission", targetColor);
 	}
 	
+	/// <summary>
+	/// After startDelay steps the laser moves for cycleTime steps, lands on the end pose and waits
+	/// waitA steps; with pingpong it comes back the same way and waits waitB steps, else it starts
+	/// again from the placed pose.
+	/// </summary>
+	void FixedUpdate () {
+		
+		if(startCount<startDelay){
+			startCount++;
+		}
+		else if(waitCounter>0){
+			waitCounter--;
+		}
+		else{
+			currentTime++;
+			
+			// Each pose is worked out from where this way began, so no error builds up.
+			if(directionA){
+				transform.position=startPos+moveSpeed*currentTime;
+				transform.eulerAngles=startRot+rotSpeed*currentTime;
+			}
+			else{
+				transform.position=endPos-moveSpeed*currentTime;
+				transform.eulerAngles=endRot-rotSpeed*currentTime;
+			}
+			
+			if(currentTime>=cycleTime){
+				currentTime=0;
+				if(directionA){
+					transform.position=endPos;
+					transform.eulerAngles=endRot;
+					waitCounter=waitA;
+					directionA=!pingpong;
+				}
+				else{
+					transform.position=startPos;
+					transform.eulerAngles=startRot;
+					waitCounter=waitB;
+					directionA=true;
+				}
+			}
+		}
+		
+	}
+	
 }

@@ -106,6 +106,9 @@ public class MasterScript : MonoBehaviour {
 		
 		Application.targetFrameRate=60;
 		
+		// The manager and the button memory live on through every level load.
+		DontDestroyOnLoad(gameObject);
+		
 		
 		playerObj = GameObject.Find("Player");
 		playerModel = GameObject.Find("PlayerModel");

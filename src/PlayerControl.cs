@@ -145,6 +145,23 @@ public class PlayerControl : MonoBehaviour
 		
 		shadowPlane = GameObject.Find("ShadowPlane");
 		worldUp = Vector3.up;
+		floorNormal = worldUp;
+		moveSpeed = 0.1f;
+		jumpStrength = 0.2f;
+		gravityStrength = 0.01f;
+		playerRadius = 0.5f;
+		dashScale = 1;
+	}
+	
+	int flashTime;
+	
+	/// <summary>
+	/// The player's mesh shows whiteTex for a short count of steps, then playerTex again.
+	/// </summary>
+	public void FlashCheck()
+	{
+		playerMesh.renderer.material.SetTexture("_MainTex", whiteTex);
+		flashTime = 10;
 	}
 	
 	/// <summary>
@@ -226,6 +243,84 @@ public class PlayerControl : MonoBehaviour
 		else
 		{
 			audio.PlayOneShot(audio.clip);
+		}
+	}
+	
+	/// <summary>
+	/// Walking across worldUp, jumping, gravity and landing, while the player has control.
+	/// </summary>
+	void FixedUpdate ()
+	{
+		if (flashTime > 0)
+		{
+			flashTime -= 1;
+			if (flashTime < 1)
+			{
+				playerMesh.renderer.material.SetTexture("_MainTex", playerTex);
+			}
+		}
+		
+		if (hasControl && !paused)
+		{
+			int playerMask = ~6951424;
+			
+			inputVector = new Vector3(Input.GetAxis("Horizontal"), 0, Input.GetAxis("Vertical"));
+			moveVector = inputVector*moveSpeed;
+			RaycastHit moveHit = new RaycastHit();
+			// A solid collider within the player's radius of the move stops it.
+			if (inputVector.magnitude > 0 && !Physics.Raycast(new Ray(transform.position, moveVector), out moveHit, moveVector.magnitude + playerRadius, playerMask))
+			{
+				transform.position += moveVector;
+			}
+			
+			// A jump needs the button released since the last one; the second, in the air, is used up.
+			if (Input.GetButton("Jump"))
+			{
+				if (releasedJump)
+				{
+					releasedJump = false;
+					if (groundTime > 0)
+					{
+						yMove = jumpStrength;
+						allowDoubleJump = true;
+						PlaySound("jump");
+					}
+					else if (allowDoubleJump)
+					{
+						yMove = jumpStrength;
+						allowDoubleJump = false;
+						PlaySound("jump2");
+					}
+				}
+			}
+			else
+			{
+				releasedJump = true;
+			}
+			
+			yMove -= gravityStrength;
+			RaycastHit vertHit = new RaycastHit();
+			// The ray reaches as far as this step's fall, so a fast drop cannot pass through the floor.
+			if (yMove <= 0 && Physics.Raycast(new Ray(transform.position, -worldUp), out vertHit, playerRadius - yMove, playerMask))
+			{
+				transform.position = vertHit.point + worldUp*playerRadius;
+				if (airTime > 0)
+				{
+					PlaySound("land");
+				}
+				yMove = 0;
+				floorNormal = vertHit.normal;
+				groundTime += 1;
+				airTime = 0;
+			}
+			else
+			{
+				transform.position += worldUp*yMove;
+				groundTime = 0;
+				airTime += 1;
+			}
+			
+			DoAnimationStuff();
 		}
 	}
 	
@@ -432,6 +527,42 @@ public class PlayerControl : MonoBehaviour
 			scrollOffsetVector = camScript.ScrollOffset;
 			scrollCam = true;
 			print ("IN");
+		}
+		
+		ButtonScript buttonScript = (ButtonScript)other.gameObject.GetComponent(typeof(ButtonScript));
+		if (buttonScript != null && !buttonScript.pressed)
+		{
+			buttonScript.Press();
+			PlaySound("button");
+		}
+		
+		CheckScript checkScript = (CheckScript)other.gameObject.GetComponent(typeof(CheckScript));
+		if (checkScript != null && other.gameObject != currentCheckpoint)
+		{
+			// Only the newest checkpoint is marked as the active one.
+			if (currentCheckpoint != null)
+			{
+				((CheckScript)currentCheckpoint.GetComponent(typeof(CheckScript))).isCheck = false;
+			}
+			currentCheckpoint = other.gameObject;
+			checkScript.isCheck = true;
+			masterScript.Checkpoint(other.transform.position, playerModel.transform.localEulerAngles, worldUp, draining);
+			PlaySound("checkpoint");
+		}
+		
+		PortalScript portalScript = (PortalScript)other.gameObject.GetComponent(typeof(PortalScript));
+		if (portalScript != null)
+		{
+			hasControl = false;
+			masterScript.ChangeLevel(portalScript.targetLevel, portalScript.targetPos, portalScript.playerRotation, portalScript.newNormal);
+		}
+		
+		ShockScript shockScript = (ShockScript)other.gameObject.GetComponent(typeof(ShockScript));
+		if (shockScript != null && shockScript.activated)
+		{
+			hasControl = false;
+			PlaySound("fail");
+			masterScript.Die();
 		}
 	}
 	

@@ -28,9 +28,9 @@ public static class Game
 		Input.buttons.Clear();
 		for (int i = 1; i < parts.Length; i++)
 		{
-			string[] held = parts[i].Split('=');
+			string[] held = parts[i].Trim().Split('=');
 			if (held.Length == 2) Input.axes[held[0].Trim()] = float.Parse(held[1]);
-			else if (parts[i].Trim() != "") Input.buttons.Add(parts[i].Trim());
+			else if (held[0] != "") Input.buttons.Add(held[0]);
 		}
 		for (int i = 0; i < count; i++) Engine.Step();
 		steps += count;
@@ -82,13 +82,12 @@ public static class Game
 		Obj("Main Camera", null, 0, 0, 0).AddComponent<MainMenuScript>().faderImg = Tex("fader");
 	}
 
-	static GameObject Floor(GameObject root)
+	static void Floor(GameObject root)
 	{
 		// Turned a quarter about up, as imported level meshes are, so the shadow does not ride on it.
 		GameObject floor = Box(Quad(Obj("Floor", root, 0, -0.5f, 0)), false);
 		floor.transform.localScale = new Vector3(40, 1, 40);
 		floor.transform.eulerAngles = new Vector3(0, 90, 0);
-		return floor;
 	}
 
 	static void Demo()

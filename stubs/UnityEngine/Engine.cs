@@ -56,13 +56,15 @@ namespace UnityEngine
 
 		public static void Step()
 		{
-			foreach (MonoBehaviour b in Behaviours().Where(b => !b.started))
+			// Objects made or destroyed during the step take effect at its end, so one list serves every phase.
+			List<MonoBehaviour> live = Behaviours();
+			foreach (MonoBehaviour b in live.Where(b => !b.started))
 			{
 				b.started = true;
 				Call(b, "Start");
 			}
 			foreach (string phase in new[] { "FixedUpdate", "Update", "OnGUI" })
-				foreach (MonoBehaviour b in Behaviours().Where(b => b.started)) Call(b, phase);
+				foreach (MonoBehaviour b in live) Call(b, phase);
 			foreach (Animation a in objects.SelectMany(o => o.components.OfType<Animation>())) a.Advance();
 			Triggers();
 			foreach (Object o in destroys.ToList())
@@ -135,21 +137,20 @@ namespace UnityEngine
 	public class Collider : Component
 	{
 		public bool isTrigger;
-		internal Vector3 min { get { return transform.position - Half(); } }
-		internal Vector3 max { get { return transform.position + Half(); } }
-		Vector3 Half() { Vector3 s = transform.lossyScale; return new Vector3(Math.Abs(s.x), Math.Abs(s.y), Math.Abs(s.z)) / 2; }
+		internal void Bounds(out Vector3 min, out Vector3 max)
+		{
+			Vector3 s = transform.lossyScale, half = new Vector3(Math.Abs(s.x), Math.Abs(s.y), Math.Abs(s.z)) / 2;
+			min = transform.position - half;
+			max = transform.position + half;
+		}
 
 		internal bool Overlaps(Collider other)
 		{
+			Vector3 min, max, otherMin, otherMax;
+			Bounds(out min, out max);
+			other.Bounds(out otherMin, out otherMax);
 			for (int i = 0; i < 3; i++)
-				if (min[i] >= other.max[i] || other.min[i] >= max[i]) return false;
-			return true;
-		}
-
-		internal bool Holds(Vector3 p)
-		{
-			for (int i = 0; i < 3; i++)
-				if (p[i] <= min[i] || p[i] >= max[i]) return false;
+				if (min[i] >= otherMax[i] || otherMin[i] >= max[i]) return false;
 			return true;
 		}
 	}
@@ -162,7 +163,12 @@ namespace UnityEngine
 			hitInfo = new RaycastHit { distance = distance };
 			foreach (Collider c in Engine.Colliders())
 			{
-				if (c.isTrigger || (layerMask & (1 << c.gameObject.layer)) == 0 || c.Holds(ray.origin)) continue;
+				if (c.isTrigger || (layerMask & (1 << c.gameObject.layer)) == 0) continue;
+				Vector3 min, max;
+				c.Bounds(out min, out max);
+				bool holds = true;
+				for (int i = 0; i < 3; i++) holds &= min[i] < ray.origin[i] && ray.origin[i] < max[i];
+				if (holds) continue;
 				float near = 0, far = hitInfo.distance;
 				int axis = -1;
 				for (int i = 0; i < 3 && near <= far; i++)
@@ -170,10 +176,10 @@ namespace UnityEngine
 					float o = ray.origin[i], d = ray.direction[i];
 					if (Math.Abs(d) < 1e-9f)
 					{
-						if (o < c.min[i] || o > c.max[i]) near = far + 1;
+						if (o < min[i] || o > max[i]) near = far + 1;
 						continue;
 					}
-					float t1 = (c.min[i] - o) / d, t2 = (c.max[i] - o) / d;
+					float t1 = (min[i] - o) / d, t2 = (max[i] - o) / d;
 					if (Math.Min(t1, t2) >= near) { near = Math.Min(t1, t2); axis = i; }
 					far = Math.Min(far, Math.Max(t1, t2));
 				}

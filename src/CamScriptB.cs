@@ -80,22 +80,23 @@ public class CamScriptB : MonoBehaviour {
 			
 			if(!playerScript.invertCamX){
 				
-				// Stick rates are 60 per second and mouse 145, both scaled by deltaTime so they
-				// hold at any frame rate.
+				// Stick rates are 60 per second, scaled by deltaTime so they hold at any frame
+				// rate; the mouse axes already give the movement since the last frame, so the
+				// mouse takes 145 per unit of it, unscaled.
 				stickInput.y+=60*Input.GetAxis("HorizontalB")*Time.deltaTime;
 				if(Input.GetButton("Cam")){
 					// While Cam is held the movement stick also turns the camera, added to the
 					// second stick.
 					stickInput.y+=60*Input.GetAxis("Horizontal")*Time.deltaTime;
 				}
-				mouseInput.y+=145*Input.GetAxis("Mouse X")*Time.deltaTime;
+				mouseInput.y+=145*Input.GetAxis("Mouse X");
 			}
 			else{
 				stickInput.y-=60*Input.GetAxis("HorizontalB")*Time.deltaTime;
 				if(Input.GetButton("Cam")){
 					stickInput.y-=60*Input.GetAxis("Horizontal")*Time.deltaTime;
 				}
-				mouseInput.y-=145*Input.GetAxis("Mouse X")*Time.deltaTime;
+				mouseInput.y-=145*Input.GetAxis("Mouse X");
 			}
 			
 			
@@ -106,14 +107,14 @@ public class CamScriptB : MonoBehaviour {
 					// VerticalB.
 					stickInput.x-=60*Input.GetAxis("Vertical")*Time.deltaTime;
 				}
-				mouseInput.x-=145*Input.GetAxis("Mouse Y")*Time.deltaTime;
+				mouseInput.x-=145*Input.GetAxis("Mouse Y");
 			}
 			else{
 				stickInput.x-=60*Input.GetAxis("VerticalB")*Time.deltaTime;
 				if(Input.GetButton("Cam")){
 					stickInput.x+=60*Input.GetAxis("Vertical")*Time.deltaTime;
 				}
-				mouseInput.x+=145*Input.GetAxis("Mouse Y")*Time.deltaTime;
+				mouseInput.x+=145*Input.GetAxis("Mouse Y");
 			}
 				
 				

@@ -217,7 +217,7 @@ public class GameTests
 		Land();
 		CamScriptB cam = Script<CamScriptB>("Main Camera");
 		Play("10, Mouse X=0.5");
-		Assert.Equal(14.5f, ((Vector3)Field(cam, "mouseInput")).y, 3);
+		Assert.Equal(725f, ((Vector3)Field(cam, "mouseInput")).y, 3);
 		Assert.Equal(0f, (float)Field(cam, "timeSinceMouse"));
 		Assert.Equal(0.6f, (float)Field(cam, "timeSinceStick"), 3);
 		Script<PlayerControl>("Player").invertCamX = true;

@@ -87,13 +87,17 @@ namespace UnityEngine
 		{
 			List<Collider> all = Colliders().ToList();
 			touching.RemoveWhere(p => !all.Contains(p.Item1) || !all.Contains(p.Item2));
+			// Each box is worked out once a step, not once for every pair it is in.
+			Vector3[] min = new Vector3[all.Count], max = new Vector3[all.Count];
+			for (int i = 0; i < all.Count; i++) all[i].Bounds(out min[i], out max[i]);
 			for (int i = 0; i < all.Count; i++)
 				for (int j = i + 1; j < all.Count; j++)
 				{
 					Collider a = all[i], b = all[j];
 					if (!a.isTrigger && !b.isTrigger) continue;
 					Tuple<Collider, Collider> pair = Tuple.Create(a, b);
-					bool overlap = a.Overlaps(b);
+					bool overlap = true;
+					for (int k = 0; k < 3; k++) overlap &= min[i][k] < max[j][k] && min[j][k] < max[i][k];
 					if (overlap == touching.Contains(pair)) continue;
 					string message = overlap ? "OnTriggerEnter" : "OnTriggerExit";
 					if (overlap) touching.Add(pair); else touching.Remove(pair);
@@ -142,16 +146,6 @@ namespace UnityEngine
 			Vector3 s = transform.lossyScale, half = new Vector3(Math.Abs(s.x), Math.Abs(s.y), Math.Abs(s.z)) / 2;
 			min = transform.position - half;
 			max = transform.position + half;
-		}
-
-		internal bool Overlaps(Collider other)
-		{
-			Vector3 min, max, otherMin, otherMax;
-			Bounds(out min, out max);
-			other.Bounds(out otherMin, out otherMax);
-			for (int i = 0; i < 3; i++)
-				if (min[i] >= otherMax[i] || otherMin[i] >= max[i]) return false;
-			return true;
 		}
 	}
 

@@ -40,7 +40,7 @@ public class CombierScripty : MonoBehaviour
 
 
 	
-		MeshFilter filter = this.GetComponent<MeshFilter>() as MeshFilter;
+		MeshFilter filter = this.GetComponent<MeshFilter>();
 		filter.mesh = new Mesh();
 		filter.mesh.CombineMeshes(combine);
 

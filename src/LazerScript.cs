@@ -55,7 +55,7 @@ public class LazerScript : MonoBehaviour {
 		endPos=startPos+endPos;
 		endRot=startRot+endRot;
 		
-		lineRenderer = (LineRenderer)GetComponent<LineRenderer>();
+		lineRenderer = GetComponent<LineRenderer>();
 		
 		// World space is used so line points stay put when the laser moves.
 		lineRenderer.useWorldSpace=true;

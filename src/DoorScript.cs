@@ -25,22 +25,22 @@ public class DoorScript : MonoBehaviour {
 	// Update is called once per frame
 	void FixedUpdate () {
 	
-		int pressedPers=0;
+		int pressedCount=0;
 		for(int i=0;i<buttons.Length;i++){
 			
 			
 			ButtonScript bScript = (ButtonScript)buttons[i].GetComponent("ButtonScript");
 			
 			if(bScript.pressed){
-				pressedPers++;
+				pressedCount++;
 			}
 			
 		}
 		
-		if(pressedPers>0){
+		if(pressedCount>0){
 			// The bar eases 20% per step toward the pressed fraction, e.g. 2 of 4 buttons gives x
 			// scale 0.5.
-			progressBar.localScale-=(progressBar.localScale - new Vector3(((pressedPers)/((float)buttons.Length)),1,1))*0.2f;
+			progressBar.localScale-=(progressBar.localScale - new Vector3(((pressedCount)/((float)buttons.Length)),1,1))*0.2f;
 		}
 		else{
 			// Scale stays at 0.01 instead of zero.
@@ -49,7 +49,7 @@ public class DoorScript : MonoBehaviour {
 		
 		
 		// An empty buttons array counts as all pressed, so the door opens.
-		if(pressedPers==buttons.Length)
+		if(pressedCount==buttons.Length)
 		{
 			transform.localPosition-=(transform.localPosition - new Vector3(0,10,0))*0.02f;
 			// opened makes the open and close sounds play once per change instead of every step.

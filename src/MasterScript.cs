@@ -128,13 +128,13 @@ public class MasterScript : MonoBehaviour {
 	/// <summary>
 	/// Only stores the target; the level swaps when the fade-out reaches full black.
 	/// </summary>
-	public void ChangeLevel(string NewLevel,Vector3 NewPos, Vector3 NewRot, Vector3 NewNormalzorz){
+	public void ChangeLevel(string NewLevel,Vector3 NewPos, Vector3 NewRot, Vector3 NewNormal){
 		
 		nextLevel=NewLevel;
 		
 		nextPosition=NewPos;
 		nextRotation=NewRot;
-		checkpointNormal=NewNormalzorz;
+		checkpointNormal=NewNormal;
 		
 		
 		gameState="FADEOUT";

@@ -27,24 +27,24 @@ public class MonitorScript : MonoBehaviour {
 	// Update is called once per frame
 	void FixedUpdate () {
 	
-		int pressedPers=0;
+		int pressedCount=0;
 		for(int i=0;i<buttons.Length;i++){
 			
 			
 			ButtonScript bScript = (ButtonScript)buttons[i].GetComponent("ButtonScript");
 			
 			if(bScript.pressed){
-				pressedPers++;
+				pressedCount++;
 			}
 			
 		}
 		
 		// Text like "2 / 3" shows pressed over total.
-		monitorText.text=pressedPers.ToString()+" / "+buttons.Length.ToString();
+		monitorText.text=pressedCount.ToString()+" / "+buttons.Length.ToString();
 		
 		
 		// With an empty array 0 equals 0, so the monitor is activated.
-		if(pressedPers==buttons.Length){
+		if(pressedCount==buttons.Length){
 			
 			activated = true;
 			// The texture is set only on a change to avoid touching the material every step.
